@@ -168,6 +168,7 @@ public class CannonScript : MonoBehaviour
             gameOver=false;
             
             gameGUI.SetActive(true);
+            gameOverWindow.SetActive(false);
             
             gameObject.SetActive(true);
             offObj.SetActive(true);

@@ -155,7 +155,7 @@ public class GameManagerSystem : MonoBehaviour
 
     public void ShowPauseMenu()
     {
-        
+        CannonScript.Instance.PauseGame();
     }
     
    
