@@ -80,14 +80,14 @@ public class AdmobManager : MonoBehaviour {
 
     public void OnClickShowAdd()
     {
-        
-
+        RequestRegAD();
     }
     
     private void RequestRegAD()
     {
         InterstitialAd regAD = new InterstitialAd(regularAD);
         AdRequest request = new AdRequest.Builder().Build();
+        regAD.OnAdLoaded += (sender, args) => regAD.Show();
         regAD.LoadAd(request);
     }
     private void RequestBanner()
