@@ -123,6 +123,14 @@ public class AdmobManager : MonoBehaviour {
         {
             bannerView.Destroy();
         }
+        // The rewarded ad outlives the scene; a destroyed manager's handlers must not answer it.
+        if (rewardedAd != null)
+        {
+            rewardedAd.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+            rewardedAd.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+            rewardedAd.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+            rewardedAd.OnAdClosed -= HandleRewardBasedVideoClosed;
+        }
     }
 
 
