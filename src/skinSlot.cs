@@ -22,7 +22,7 @@ public class skinSlot : MonoBehaviour
         {
             itemIcon.gameObject.SetActive(true);
             itemIcon.sprite = skin.skin;
-            equipText.text = "Equip";
+            equipText.text = BallIcon.sprite == skin.skin ? "Equipped" : "Equip";
         }
         else
         {
