@@ -178,9 +178,7 @@ namespace UnityEngine
             if (pendingScene >= 0) Load();
             Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
-            List<MonoBehaviour> fresh;
-            while ((fresh = Live().Where(b => !b.started).ToList()).Count > 0)
-                foreach (MonoBehaviour b in fresh.Where(Runs)) { b.started = true; Call(b, "Start"); }
+            StartNew();
             foreach (MonoBehaviour b in Live().ToList()) if (Runs(b)) Call(b, "Update");
             for (int i = doomed.Count - 1; i >= 0; i--)
             {
@@ -189,7 +187,16 @@ namespace UnityEngine
                 doomed.RemoveAt(i);
                 Kill(obj);
             }
+            // What this frame made starts now, as Unity starts it before the next physics step.
+            StartNew();
             Input.Clear();
+        }
+
+        static void StartNew()
+        {
+            List<MonoBehaviour> fresh;
+            while ((fresh = Live().Where(b => !b.started).ToList()).Count > 0)
+                foreach (MonoBehaviour b in fresh.Where(Runs)) { b.started = true; Call(b, "Start"); }
         }
 
         static IEnumerable<MonoBehaviour> Live() =>
