@@ -32,9 +32,9 @@ public static class Scenes
 
     static void Menu()
     {
-        Add<AudioManager>(Obj("Audio"), "buttonPress", Clip("ButtonPress"));
-        var background = Add<SpriteRenderer>(Obj("MenuBackground"), "sprite", Art("MenuBG1"));
+        Add<AudioManager>(Obj("Audio"), "buttonPress", Clip("buttonPress"));
         GameObject menuObject = Obj("Menu");
+        var background = Add<SpriteRenderer>(Obj("MenuBackground"), "sprite", Art("MenuBG1"));
         menuObject.AddComponent<AudioSource>();
         var menu = Add<mainMenuManager>(menuObject, "BG", background, "BGList", new[] { Art("MenuBG1"), Art("MenuBG2"), Art("MenuBG3") });
         GameObject canvas = Obj("Canvas");
