@@ -93,9 +93,9 @@ namespace GoogleMobileAds.Api
         /// <summary>The player watches it to the end: rewarded, then closed.</summary>
         public void Show()
         {
+            Console.WriteLine("Ads: rewarded video " + (loaded ? "shown and watched" : "not loaded, not shown"));
             if (!loaded) return;
             loaded = false;
-            Console.WriteLine("Ads: rewarded video shown and watched");
             OnAdRewarded?.Invoke(this, new Reward { Type = "continue", Amount = 1 });
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
