@@ -123,7 +123,11 @@ public class AdmobManager : MonoBehaviour {
         {
             bannerView.Destroy();
         }
-        // The rewarded ad outlives the scene; a destroyed manager's handlers must not answer it.
+    }
+
+    // The rewarded ad outlives the scene; a destroyed manager's handlers must not answer it.
+    void OnDestroy()
+    {
         if (rewardedAd != null)
         {
             rewardedAd.OnAdLoaded -= HandleRewardBasedVideoLoaded;
@@ -162,11 +166,13 @@ public class AdmobManager : MonoBehaviour {
 
 
     /// <summary>
-    /// If a rewarded ad cannot load, the player goes straight to game over.
+    /// If a rewarded ad cannot load while the game is over, the game stays over; a running game
+    /// and a screen without a cannon are left as they are.
     /// </summary>
     public void HandleRewardBasedVideoFailedToLoad(System.Object sender, AdFailedToLoadEventArgs args)
     {
-        CannonScript.Instance.GameOver();
+        if (CannonScript.Instance != null && CannonScript.Instance.gameOver)
+            CannonScript.Instance.GameOver();
     }
 
     /// <summary>

@@ -54,8 +54,8 @@ public class PlayerBank : MonoBehaviour
     {
         collectedCoins++;
 
-        // Only an instance with SFX assigned plays the sound, shows the notification and saves.
-        // Without SFX, the increment is replaced on the next reload whenever a bank file exists.
+        // Only an instance with SFX assigned plays the sound and shows the notification; every
+        // instance saves, as the next reload would replace an unsaved increment.
         if (SFX != null)
         {
             SFX.clip = audioManage.coinPickUpSFX;
@@ -63,8 +63,8 @@ public class PlayerBank : MonoBehaviour
             GameObject coinNotif = Instantiate(coinNotifObj, canvasParent);
             cointNotifTxt = coinNotif.GetComponentInChildren<TextMeshProUGUI>();
             cointNotifTxt.text = collectedCoins.ToString();
-            saveData();
         }
+        saveData();
     }
 
     public void saveData()

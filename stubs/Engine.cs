@@ -254,6 +254,7 @@ namespace UnityEngine
             else if (obj is Component c)
             {
                 if (c is MonoBehaviour b && b.awake && b.enabled && c.gameObject.activeInHierarchy) Call(b, "OnDisable");
+                if (c is MonoBehaviour woken && woken.awake) Call(woken, "OnDestroy");
                 c.gameObject.components.Remove(c);
             }
             obj.destroyed = true;
@@ -263,7 +264,11 @@ namespace UnityEngine
         {
             g.destroyed = true;
             objects.Remove(g);
-            foreach (Component c in g.components) c.destroyed = true;
+            foreach (Component c in g.components)
+            {
+                if (c is MonoBehaviour b && b.awake) Call(b, "OnDestroy");
+                c.destroyed = true;
+            }
             foreach (Transform c in g.transform.children) Mark(c.gameObject);
         }
 

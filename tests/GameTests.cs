@@ -141,6 +141,11 @@ public class GameTests : Play
         Assert.Equal("{\"data_Coins\":1}", File.ReadAllText(SavePath("Bank")));
         Assert.Equal("1", Text("BankNoticeText"));
         Assert.Equal("coinPickUpSFX", Get<AudioSource>("Bank").clip.name);
+        // The menu's bank has no sound, and still keeps a coin it is given.
+        Do("press Pause", "press Home");
+        PlayerBank.Instance.addCoin();
+        Do("wait 0.1");
+        Assert.Equal("2", Text("MenuCoins"));
     }
 
     [Fact]

@@ -62,11 +62,16 @@ public class RuleTests : Play
     }
 
     [Fact]
-    public void RewardedAdThatFailsToLoadEndsTheGameAndContinueFindsNoAd()
+    public void RewardedAdThatFailsToLoadEndsNoGameAndContinueFindsNoAd()
     {
+        RewardBasedVideoAd.Instance.LoadAd(new AdRequest.Builder().Build(), "");
         Do("press Play");
         RewardBasedVideoAd.Instance.LoadAd(new AdRequest.Builder().Build(), "");
-        Do("wait 0.1", "press Continue");
+        Do("wait 0.1");
+        Assert.False(Shown("GameOverWindow"));
+        Assert.Equal("3 lives left", Text("LivesText"));
+        LoseAllLives();
+        Do("press Continue");
         Assert.Contains("Rewarded ad not loaded", Log);
         Assert.True(Shown("GameOverWindow"));
     }
