@@ -46,6 +46,10 @@ public class PlayerSkins : MonoBehaviour
             Instance = this;
         }
         else
+        {
+            // The kept instance fills this scene's slots, not the destroyed ones.
+            Instance.slots = slots;
             Destroy(this);
+        }
     }
 }

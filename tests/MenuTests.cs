@@ -66,6 +66,9 @@ public class MenuTests : Play
         Do("press Equip1");
         Assert.Equal("RedBall", Get<Image>("BallIcon").sprite.name);
         Assert.Equal("Equipped", Text("Equip1"));
+        // Back from the game, the new menu's slot still holds the skin.
+        Do("press Play", "press Pause", "press Home", "wait 0.1");
+        Assert.Equal("RedBall", Get<Image>("SlotIcon1").sprite.name);
     }
 
     [Fact]
