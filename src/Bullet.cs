@@ -8,7 +8,7 @@ public class Bullet : MonoBehaviour
 
     [SerializeField] private float bulletLife;
     CannonScript cannon;
-    Rigidbody2D bRg;
+    Rigidbody2D bulletRigidbody;
     RandomColor RC;
 
     Animator anim;
@@ -38,7 +38,7 @@ public class Bullet : MonoBehaviour
         scoreSystem = ScoreSystem.Instance;
         audioManager = AudioManager.Instance;
 
-        bRg = GetComponent<Rigidbody2D>();
+        bulletRigidbody = GetComponent<Rigidbody2D>();
 
         anim = GetComponent<Animator>();
         bulletAudio = GetComponent<AudioSource>();
@@ -97,8 +97,8 @@ public class Bullet : MonoBehaviour
             Vector3 hitFxPos = new Vector3(transform.position.x,transform.position.y,-1.5f);
             // The splatter takes the ball's x but the hit object's y, placing it on the struck
             // surface; z of -1.5 keeps it in front.
-            Vector3 hitSfxPos = new Vector3(transform.position.x,collision.transform.position.y,-1.5f);
-            GameObject splatter = Instantiate(splatterFX,hitSfxPos,Quaternion.identity);
+            Vector3 splatterPos = new Vector3(transform.position.x,collision.transform.position.y,-1.5f);
+            GameObject splatter = Instantiate(splatterFX,splatterPos,Quaternion.identity);
             float size = Random.Range(0.08f,0.25f);
             splatter.transform.localScale = new Vector3(size,size,size);
             // The random size is reused as a small rotation in degrees.

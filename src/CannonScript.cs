@@ -40,7 +40,7 @@ public class CannonScript : MonoBehaviour
 
     TimeManager timeManager;
     ProceduralGenerationSystem proc;
-    AudioManager auidioMan;
+    AudioManager audioMan;
     AdmobManager ads;
     
     public bool bulletTime;
@@ -61,7 +61,7 @@ public class CannonScript : MonoBehaviour
 
         anim = GetComponent<Animator>();
         timeManager= TimeManager.Instance;
-        auidioMan = AudioManager.Instance;
+        audioMan = AudioManager.Instance;
         proc = ProceduralGenerationSystem.Instance;
         ads = AdmobManager.Instance;
 
@@ -88,7 +88,7 @@ public class CannonScript : MonoBehaviour
         // both checks in the same frame.
         if(Input.GetMouseButtonDown(0) && canShoot && !isPaused)
         {
-            cannonSFX.clip = auidioMan.cannonFireSFX;
+            cannonSFX.clip = audioMan.cannonFireSFX;
             cannonSFX.Play();
 
             slowMoCounter = 0 ;
@@ -109,7 +109,7 @@ public class CannonScript : MonoBehaviour
             {
             
 
-                cannonSFX.clip = auidioMan.cannonFireSFX;
+                cannonSFX.clip = audioMan.cannonFireSFX;
                 cannonSFX.Play();
 
                 slowMoCounter = 0 ;

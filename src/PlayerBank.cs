@@ -23,14 +23,14 @@ public class PlayerBank : MonoBehaviour
     [SerializeField]
     Transform canvasParent;
 
-    AudioManager audioManage;
+    AudioManager audioManager;
 
     [SerializeField]
     bool isSpawned;
     public static PlayerBank Instance;
     private void Start()
     {
-        audioManage = AudioManager.Instance;
+        audioManager = AudioManager.Instance;
     }
     void Update()
     {
@@ -58,7 +58,7 @@ public class PlayerBank : MonoBehaviour
         // instance saves, as the next reload would replace an unsaved increment.
         if (SFX != null)
         {
-            SFX.clip = audioManage.coinPickUpSFX;
+            SFX.clip = audioManager.coinPickUpSFX;
             SFX.Play();
             GameObject coinNotif = Instantiate(coinNotifObj, canvasParent);
             cointNotifTxt = coinNotif.GetComponentInChildren<TextMeshProUGUI>();

@@ -4,7 +4,7 @@ public class Splat : MonoBehaviour
 {
     bool connected;
     Transform target;
-    float collisionTransform;
+    float targetY;
     Collider2D col;
 
     void Start()
@@ -18,9 +18,9 @@ public class Splat : MonoBehaviour
         {
             // Keeps its own x, locks y to the object's y at the moment of contact, and fixes z at
             // -1.5.
-            Vector3 targetTransform = new Vector3(transform.position.x, collisionTransform,-1.5f);
+            Vector3 targetPosition = new Vector3(transform.position.x, targetY,-1.5f);
 
-            transform.position = targetTransform; 
+            transform.position = targetPosition; 
         }
 
     }
@@ -31,7 +31,7 @@ public class Splat : MonoBehaviour
         {
             connected = true;
             target = collision.transform;
-            collisionTransform = collision.transform.position.y;
+            targetY = collision.transform.position.y;
 
             // The collider is disabled so that later triggers do not attach it again.
             col.enabled = false;
