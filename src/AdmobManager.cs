@@ -176,15 +176,10 @@ public class AdmobManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Reward type and amount are read but not used; any reward grants one continue.
+    /// Reward type and amount are not used; any reward grants one continue.
     /// </summary>
     public void HandleRewardBasedVideoRewarded(System.Object sender, Reward args)
     {
-
-        string type = args.Type;
-        double amount = args.Amount;
-
-       
         CannonScript.Instance.ContinueGame();
         
     }

@@ -142,13 +142,11 @@ public class CannonScript : MonoBehaviour
     {
         if(canShoot == false)
         {
-            float animSpeed = 0;
-            anim.SetFloat("animSpeed",animSpeed);
+            anim.SetFloat("animSpeed",0);
         }
         else
         {
-           float animSpeed = 1;
-            anim.SetFloat("animSpeed", animSpeed);
+            anim.SetFloat("animSpeed", 1);
         }
 
     }

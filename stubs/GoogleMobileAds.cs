@@ -25,11 +25,7 @@ namespace GoogleMobileAds.Api
 
     public enum AdPosition { Top, Bottom }
 
-    public class Reward : EventArgs
-    {
-        public string Type;
-        public double Amount;
-    }
+    public class Reward : EventArgs { }
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
@@ -96,7 +92,7 @@ namespace GoogleMobileAds.Api
             Console.WriteLine("Ads: rewarded video " + (loaded ? "shown and watched" : "not loaded, not shown"));
             if (!loaded) return;
             loaded = false;
-            OnAdRewarded?.Invoke(this, new Reward { Type = "continue", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }
