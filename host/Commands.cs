@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
-/// <summary>The start's commands (../shared/JOBS.md): each runs frames and then prints the screen.</summary>
+/// <summary>The start's commands: each runs frames and then prints the screen.</summary>
 public static class Commands
 {
     /// <summary>Runs one command line; false once the start should end.</summary>

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 8 to 22: the game, scene 1, reached through the menu's Play button.</summary>
+/// <summary>The game, scene 1, reached through the menu's Play button.</summary>
 public class GameTests : Play
 {
     public GameTests() => Do("press Play");

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 7: the main menu, scene 0.</summary>
+/// <summary>The main menu, scene 0.</summary>
 public class MenuTests : Play
 {
     [Fact]

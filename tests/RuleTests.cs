@@ -5,7 +5,7 @@ using GoogleMobileAds.Api;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules, branches and error paths that the jobs rest on.</summary>
+/// <summary>The rules, branches and error paths that play rests on.</summary>
 public class RuleTests : Play
 {
     [Fact]
