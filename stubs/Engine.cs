@@ -253,8 +253,11 @@ namespace UnityEngine
             }
             else if (obj is Component c)
             {
-                if (c is MonoBehaviour b && b.awake && b.enabled && c.gameObject.activeInHierarchy) Call(b, "OnDisable");
-                if (c is MonoBehaviour woken && woken.awake) Call(woken, "OnDestroy");
+                if (c is MonoBehaviour b && b.awake)
+                {
+                    if (b.enabled && c.gameObject.activeInHierarchy) Call(b, "OnDisable");
+                    Call(b, "OnDestroy");
+                }
                 c.gameObject.components.Remove(c);
             }
             obj.destroyed = true;
